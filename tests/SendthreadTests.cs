@@ -29,8 +29,9 @@ namespace b_SGR.Tests
             listener.Stop();
             new Thread(() =>
             {
+                BinaryReader reader = new BinaryReader(device);
                 byte[] report;
-                while ((report = new BinaryReader(device).ReadBytes(65)).Length == 65)
+                while ((report = reader.ReadBytes(65)).Length == 65)
                 {
                     reports++;
                     byte[] reply = new byte[64];
